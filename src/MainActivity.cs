@@ -1224,6 +1224,7 @@ namespace Ronda
             ArrayAdapter<string> MyAdapterMenu = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, ListMyMenu);
             SpinnerMenu.Adapter = MyAdapterMenu;
             
+            SpinnerMenu.ItemSelected -= ListMenu_ItemSelected;
             SpinnerMenu.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(ListMenu_ItemSelected);
         }
         private async void DeplacerCartesAvecSuivie(Carte MaCarte, Carte carteKaa, List<Carte> ListSuivi, bool Joueur)
