@@ -121,9 +121,9 @@ namespace StandIn
                 try { fini.SetResult(f()); }
                 catch (Refus e) { fini.SetException(e); }
             });
-            while (!fini.Task.Wait(50))
+            while (!((IAsyncResult)fini.Task).AsyncWaitHandle.WaitOne(50))
                 if (Crash != null || arrete) throw new InvalidOperationException("the app crashed", Crash);
-            return fini.Task.Result;
+            return fini.Task.GetAwaiter().GetResult();
         }
 
         public void Run(Action action) => Run(() => { action(); return 0; });

@@ -95,7 +95,7 @@ namespace Android.Widget
     {
         public LinearLayout(Context context) : base(context) { }
         public Orientation Orientation { get; set; }
-        public GravityFlags Gravite;
+        internal GravityFlags Gravite;
         public void SetGravity(GravityFlags gravity) => Gravite = gravity;
 
         public new class LayoutParams : MarginLayoutParams
@@ -130,12 +130,12 @@ namespace Android.Widget
     {
         public TextView(Context context) : base(context) { }
         public string Text { get; set; } = "";
-        public Color TextColor { get; private set; }
+        internal Color Couleur;
         public float TextSize { get; set; }
         public Typeface Typeface { get; set; }
         public GravityFlags Gravity { get; set; }
-        public int Hauteur { get; private set; }
-        public void SetTextColor(Color color) => TextColor = color;
+        internal int Hauteur;
+        public void SetTextColor(Color color) => Couleur = color;
         public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
         public void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = tf;
         public void SetHeight(int pixels) => Hauteur = pixels;
