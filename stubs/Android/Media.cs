@@ -16,7 +16,7 @@ namespace Android.Graphics
         public static Color Blue => new Color("Blue");
     }
 
-    public enum TypefaceStyle { Normal, Bold }
+    public enum TypefaceStyle { Bold }
 
     public class Typeface
     {

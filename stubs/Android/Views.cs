@@ -12,7 +12,7 @@ using StandIn;
 
 namespace Android.Views
 {
-    public enum ViewStates { Visible, Invisible, Gone }
+    public enum ViewStates { Visible, Invisible }
 
     [Flags]
     public enum GravityFlags { Left = 3, Right = 5, Center = 17 }
