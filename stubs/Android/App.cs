@@ -87,9 +87,9 @@ namespace Android.Util
 {
     public class DisplayMetrics
     {
-        public int WidthPixels { get; set; } = Phone.Largeur;
-        public int HeightPixels { get; set; } = Phone.Hauteur;
-        public float Density { get; set; } = Phone.Densite;
+        public int WidthPixels { get; } = Phone.Largeur;
+        public int HeightPixels { get; } = Phone.Hauteur;
+        public float Density { get; } = Phone.Densite;
     }
 
     public enum ComplexUnitType { Sp }
