@@ -185,7 +185,7 @@ namespace StandIn
             if (v.Image != 0) sb.Append(" img=" + Nom(v.Image));
             if (v.Fond != 0) sb.Append(" bg=" + Nom(v.Fond));
             if (v.Visibility != ViewStates.Visible) sb.Append(" hidden");
-            sb.Append(" " + v.Left + "," + v.Top + " " + v.Width + "x" + v.Height);
+            sb.Append(FormattableString.Invariant($" {v.Left},{v.Top} {v.Width}x{v.Height}"));
             sb.Append(v.Clickable ? " tap\n" : "\n");
             if (v is ViewGroup g)
                 foreach (View enfant in g.Enfants)
