@@ -219,6 +219,10 @@ namespace Ronda
             AppRecette.LeText = "0";
             JoueurRecette.LeText = "0";
             CollecKaa.Clear();
+            for (byte i = 0; i <= CollecPositionKaa.Count - 1; i++)
+            {
+                CollecPositionKaa[i].Libre = true;
+            }
             CollecMainApp.Clear();
             CollecMainJoueur.Clear();
             RondaA = 0;
@@ -785,6 +789,7 @@ namespace Ronda
             if (CollecMainApp.Count == 0 & CollecMainJoueur.Count == 0)
             {
                 TraitementRondaTringa();
+                if (Fin) { return; }
                 if (CollecTotalCarte.Count != 0)
                 {
                     if (LePremier == 'A')
@@ -967,6 +972,7 @@ namespace Ronda
         }
         private async void FinDePartie()
         {
+            if (Fin) { return; }
             Fin = true;
             await Task.Delay(1000);
             string Looser = "You";
@@ -1390,6 +1396,7 @@ namespace Ronda
             if (CollecMainApp.Count == 0 & CollecMainJoueur.Count == 0)
             {
                 TraitementRondaTringa();
+                if (Fin) { return; }
                 if (CollecTotalCarte.Count != 0 )
                 {
                     if (LePremier == 'A')

@@ -162,6 +162,9 @@ namespace Ronda.Tests
                 jeu.Phone.Tap(Jeu.Lignes(ecran).Single(l => l.Type == "Button" && l.Texte == "OK").N);
                 Assert.Contains("\"New game\"", jeu.Phone.Screen());
                 jeu.Attend(e => !e.Contains("\"New game\""), 5);
+                // one ending, one Game over: the new game is dealt, and the old one goes no further
+                Assert.DoesNotContain("Game over", jeu.Tour());
+                Assert.Single(Regex.Matches(jeu.Journal, "sound " + image.ToLower()));
             }
         }
 
@@ -193,6 +196,15 @@ namespace Ronda.Tests
             Assert.Contains("menu * ≣≣ | New game | ☐  Small game  :  21 | ☑  Long game   :  41 |", jeu.Attend(e => e.Contains("menu *")));
         }
 
+        /// <summary>A hand of cards that take nothing: six more cards on the table's free spots.</summary>
+        static void PoseSixCartes(Jeu jeu)
+        {
+            jeu.Tour();
+            jeu.Donne(new[] { 1, 2, 3, 4 }, new[] { 8, 9, 10 }, new[] { 5, 6, 7 });
+            jeu.JoueLaMain();
+            Assert.Equal(10, Jeu.Tapis(jeu.Tour()).Count);
+        }
+
         [Fact]
         public void Menu_apres_21_nouveau_jeu_donne_une_seule_fois()
         {
@@ -200,7 +212,7 @@ namespace Ronda.Tests
             int menu = Jeu.Vue(jeu.Tour(), "menu").N;
             jeu.Phone.Pick(menu, 2);
             jeu.Attend(e => e.Contains("Win score is : 21"));
-            jeu.Tour();
+            PoseSixCartes(jeu);
             jeu.Phone.Pick(menu, 1);
             jeu.Attend(e => Jeu.MainJoueur(e).Count == 0);
             string ecran = jeu.Tour();
@@ -209,6 +221,8 @@ namespace Ronda.Tests
             Assert.Equal(4, Jeu.Tapis(ecran).Count);
             Assert.Equal(3, Jeu.MainJoueur(ecran).Count);
             Assert.Equal(3, Jeu.Cartes(ecran, Jeu.Adverse).Count);
+            // the spots that the last game took are free again
+            PoseSixCartes(jeu);
         }
 
         [Fact]
