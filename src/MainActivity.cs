@@ -49,6 +49,7 @@ namespace Ronda
        private byte TringaA = 0;
       
        private byte VictoirScore = 41;
+       private Random Hasard = new Random();
        private string Adverser = "";
        private char LePremier = 'J';
        
@@ -518,7 +519,7 @@ namespace Ronda
             {
                 do
                 {
-                    randomNumber = new Random().Next(nb);
+                    randomNumber = Hasard.Next(nb);
                 }
                 while (Dejamemoriser.Contains(CollecTotalCarte[randomNumber].Num));
                 Carte MyCarte = new Carte(this);
@@ -552,7 +553,7 @@ namespace Ronda
             }
             for (byte i = 0; i <= 2; i++)
             {                
-               randomNumber = new Random().Next(nb);               
+               randomNumber = Hasard.Next(nb);               
                Carte MyCarte = new Carte(this);
                MyCarte.Num = CollecTotalCarte[randomNumber].Num;
                MyCarte.Type = CollecTotalCarte[randomNumber].Type;
@@ -1564,7 +1565,7 @@ namespace Ronda
             }
             for (byte i = 0; i <= 2; i++)
             {
-                randomNumber = new Random().Next(nb);
+                randomNumber = Hasard.Next(nb);
                 Carte MyCarte = new Carte(this);
                 MyCarte.Num = CollecTotalCarte[randomNumber].Num;
                 MyCarte.Type = CollecTotalCarte[randomNumber].Type;
