@@ -118,9 +118,8 @@ namespace Ronda
         public override void OnAdLoaded(InterstitialAd interstitialAd)
         {
             base.OnAdLoaded(interstitialAd);
-            InterstitialAd mInterstitialAd = interstitialAd;
-            mInterstitialAd.FullScreenContentCallback = new PubCallbackinherit();
-            mInterstitialAd.Show(MainActivity.instance);
+            interstitialAd.FullScreenContentCallback = new PubCallbackinherit();
+            interstitialAd.Show(MainActivity.instance);
         }
 
     }
