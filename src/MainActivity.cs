@@ -201,7 +201,7 @@ namespace Ronda
             }
             else if (Langue == 'S')
             {
-                Titre = "Nuevo juego"; ;
+                Titre = "Nuevo juego";
                 Body = "La puntuación de victorias es : " + VictoirScore.ToString() + "\n\n\nEspera, por favor....";
             }
             else if (Langue == 'A')
@@ -340,7 +340,7 @@ namespace Ronda
         {
             Button btn = (Button)sender;
             LeTapis.RemoveView((LinearLayout)btn.Parent);
-            NouveauJeu();;
+            NouveauJeu();
         }
         private void ListMenu_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
@@ -574,7 +574,7 @@ namespace Ronda
                 }
                 else
                 {
-                    tvRTJ.Text = "▉▉▉ Tringa"; ;
+                    tvRTJ.Text = "▉▉▉ Tringa";
                 }
                 tvRTJ.Visibility = ViewStates.Visible;
             }
@@ -587,7 +587,7 @@ namespace Ronda
                 }
                 else
                 {
-                    tvRTJ.Text = "▉▉ Ronda"; ;
+                    tvRTJ.Text = "▉▉ Ronda";
                 }
                 tvRTJ.Visibility = ViewStates.Visible;
             }
@@ -600,7 +600,7 @@ namespace Ronda
                 }
                 else
                 {
-                    tvRTJ.Text = "▉▉ Ronda"; ;
+                    tvRTJ.Text = "▉▉ Ronda";
                 }
                 tvRTJ.Visibility = ViewStates.Visible;
             }
@@ -940,14 +940,14 @@ namespace Ronda
                 if (RondaA > RondaJ)
                 { PetitMessage(false, "+2\n2"+ StrRonda, 'R'); AScore.Text = Convert.ToString(Convert.ToByte(AScore.Text) + 2); }
                 else if (RondaJ > RondaA)
-                { PetitMessage(true, "+2\n2" + StrRonda, 'R'); JScore.Text = Convert.ToString(Convert.ToByte(JScore.Text) + Convert.ToByte(2)); }
+                { PetitMessage(true, "+2\n2" + StrRonda, 'R'); JScore.Text = Convert.ToString(Convert.ToByte(JScore.Text) + 2); }
             }
             if (TringaA != 0 & TringaJ != 0)
             {
                 if (TringaA > TringaJ)
-                { PetitMessage(false, "+10\n2" + StrTringa, 'R'); AScore.Text = Convert.ToString(Convert.ToByte(AScore.Text) + Convert.ToByte(10)); }
+                { PetitMessage(false, "+10\n2" + StrTringa, 'R'); AScore.Text = Convert.ToString(Convert.ToByte(AScore.Text) + 10); }
                 else if (TringaJ > TringaA)
-                { PetitMessage(true, "+10\n2" + StrTringa, 'R'); JScore.Text = Convert.ToString(Convert.ToByte(JScore.Text) + Convert.ToByte(10)); }
+                { PetitMessage(true, "+10\n2" + StrTringa, 'R'); JScore.Text = Convert.ToString(Convert.ToByte(JScore.Text) + 10); }
             }
             if (RondaA != 0 & TringaJ != 0)
             {
@@ -988,14 +988,14 @@ namespace Ronda
             ZeroneY.Orientation = Orientation.Horizontal;
             TextView tvLoser = new TextView(this);
             LinearLayout.LayoutParams MyLPY = new LinearLayout.LayoutParams(-2, -2);
-            MyLPY.Width = ( 3 * ScreenWidth / 8) - 10; ;
+            MyLPY.Width = ( 3 * ScreenWidth / 8) - 10;
             MyLPY.Gravity = GravityFlags.Center;
             tvLoser.LayoutParameters = MyLPY;
             tvLoser.Text = Looser + "\n" + JScore.Text;
             tvLoser.TextSize = 18;
             tvLoser.Gravity = GravityFlags.Center;
             TextView tvWon = new TextView(this);
-            MyLPY.Width = ( 3 * ScreenWidth / 8) - 10; ;
+            MyLPY.Width = ( 3 * ScreenWidth / 8) - 10;
             MyLPY.Gravity = GravityFlags.Center;
             tvWon.LayoutParameters = MyLPY;
             tvWon.Text = Adverser + "\n" + AScore.Text;
@@ -1048,8 +1048,6 @@ namespace Ronda
                 }
             }
             FrameLayout.LayoutParams DoMsg = new FrameLayout.LayoutParams(-2, -2);
-            LinearLayout.LayoutParams ThreMsgTitre = new LinearLayout.LayoutParams(-2, -2);
-            LinearLayout.LayoutParams ThreMsgContenu = new LinearLayout.LayoutParams(-2, -2);
             LinearLayout.LayoutParams MyLP = new LinearLayout.LayoutParams(-2, -2);
             DoMsg.Width = 3 * ScreenWidth / 4;
             DoMsg.Gravity = GravityFlags.Center;
@@ -1074,7 +1072,6 @@ namespace Ronda
             {
                 tvTitre.Text = "Game over";
             }
-            tvTitre.Text = tvTitre.Text;
             tvTitre.SetTextColor(Color.Gold);
             tvTitre.TextSize = 36;
             Typeface font2 = Typeface.CreateFromAsset(this.Assets, "AGENCYR.TTF");
@@ -1501,7 +1498,7 @@ namespace Ronda
         {
             if (CollecMainApp.Count == 0 | Fin )
             { return; }
-            Carte Mycarte = new Carte(this);
+            Carte Mycarte = null;
             bool Choisi = false;
             for (byte j = 0; j <= CollecMainApp.Count - 1; j++)
             {
@@ -1586,7 +1583,7 @@ namespace Ronda
                 }
                 else
                 {
-                    tvRTA.Text = "▉▉▉ Tringa"; ;
+                    tvRTA.Text = "▉▉▉ Tringa";
                 }
                 tvRTA.Visibility = ViewStates.Visible;
             }
@@ -1599,7 +1596,7 @@ namespace Ronda
                 }
                 else
                 {
-                    tvRTA.Text = "▉▉ Ronda"; ;
+                    tvRTA.Text = "▉▉ Ronda";
                 }
                 tvRTA.Visibility = ViewStates.Visible;
             }
@@ -1612,7 +1609,7 @@ namespace Ronda
                 }
                 else
                 {
-                    tvRTA.Text = "▉▉ Ronda"; ;
+                    tvRTA.Text = "▉▉ Ronda";
                 }
                 tvRTA.Visibility = ViewStates.Visible;
             }
@@ -1975,7 +1972,7 @@ namespace Ronda
             CarteWidth = ScreenWidth / 5;
            
             LinearLayout.LayoutParams MesureHautGrillePub = new LinearLayout.LayoutParams(-2, -2);
-            MesureHautGrillePub.Width = ScreenWidth; ;
+            MesureHautGrillePub.Width = ScreenWidth;
             MesureHautGrillePub.Height = ScreenHeigth / 12;
             GrillePub.LayoutParameters = MesureHautGrillePub;
             LinearLayout.LayoutParams MesureHautGrilleMenu = new LinearLayout.LayoutParams(-2, -2);
