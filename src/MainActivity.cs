@@ -639,27 +639,27 @@ namespace Ronda
                 {
                     if (MaCarte.Num == LastCard)
                     {
-                        string zero = "one";
+                        string StrUn = "one";
                         if (Langue == 'A')
                         {
-                            zero = "بواحد";
+                            StrUn = "بواحد";
                         }
                         else if (Langue == 'F')
                         {
-                            zero = "un";
+                            StrUn = "un";
                         }
                         else if (Langue == 'S')
                         {
-                            zero = "uno";
+                            StrUn = "uno";
                         }
                         if (Joueur == true)
                         {
-                            PetitMessage(true, "+1\n" + zero, 'B');
+                            PetitMessage(true, "+1\n" + StrUn, 'B');
                             JScore.Text = Convert.ToString(Convert.ToByte(JScore.Text) + 1);
                         }
                         else
                         {
-                            PetitMessage(false, "+1\n" + zero, 'B');
+                            PetitMessage(false, "+1\n" + StrUn, 'B');
                             AScore.Text = Convert.ToString(Convert.ToByte(AScore.Text) + 1);
                         }
                         if (Convert.ToByte(AScore.Text) >= VictoirScore | Convert.ToByte(JScore.Text) >= VictoirScore)
@@ -976,56 +976,56 @@ namespace Ronda
             if (Fin) { return; }
             Fin = true;
             await Task.Delay(1000);
-            string Looser = "You";
-            if (Langue == 'F') { Looser = "Toi"; }
-            else if (Langue == 'S') { Looser = "tú"; }
-            else if (Langue == 'A') { Looser = "انت"; }
-            LinearLayout ZeroneY = new LinearLayout(this);
-            LinearLayout.LayoutParams DoMsgZeroneY = new LinearLayout.LayoutParams(-2, -2);
-            DoMsgZeroneY.Width = (3 * ScreenWidth / 4) - 10;
-            DoMsgZeroneY.Gravity = GravityFlags.Center;
-            ZeroneY.LayoutParameters = DoMsgZeroneY;
-            ZeroneY.Orientation = Orientation.Horizontal;
-            TextView tvLoser = new TextView(this);
+            string Resultat = "You";
+            if (Langue == 'F') { Resultat = "Toi"; }
+            else if (Langue == 'S') { Resultat = "tú"; }
+            else if (Langue == 'A') { Resultat = "انت"; }
+            LinearLayout LigneScores = new LinearLayout(this);
+            LinearLayout.LayoutParams MesureLigneScores = new LinearLayout.LayoutParams(-2, -2);
+            MesureLigneScores.Width = (3 * ScreenWidth / 4) - 10;
+            MesureLigneScores.Gravity = GravityFlags.Center;
+            LigneScores.LayoutParameters = MesureLigneScores;
+            LigneScores.Orientation = Orientation.Horizontal;
+            TextView tvScoreJoueur = new TextView(this);
             LinearLayout.LayoutParams MyLPY = new LinearLayout.LayoutParams(-2, -2);
             MyLPY.Width = ( 3 * ScreenWidth / 8) - 10;
             MyLPY.Gravity = GravityFlags.Center;
-            tvLoser.LayoutParameters = MyLPY;
-            tvLoser.Text = Looser + "\n" + JScore.Text;
-            tvLoser.TextSize = 18;
-            tvLoser.Gravity = GravityFlags.Center;
-            TextView tvWon = new TextView(this);
+            tvScoreJoueur.LayoutParameters = MyLPY;
+            tvScoreJoueur.Text = Resultat + "\n" + JScore.Text;
+            tvScoreJoueur.TextSize = 18;
+            tvScoreJoueur.Gravity = GravityFlags.Center;
+            TextView tvScoreAdverser = new TextView(this);
             MyLPY.Width = ( 3 * ScreenWidth / 8) - 10;
             MyLPY.Gravity = GravityFlags.Center;
-            tvWon.LayoutParameters = MyLPY;
-            tvWon.Text = Adverser + "\n" + AScore.Text;
-            tvWon.TextSize = 18;
-            tvWon.Gravity = GravityFlags.Center;
+            tvScoreAdverser.LayoutParameters = MyLPY;
+            tvScoreAdverser.Text = Adverser + "\n" + AScore.Text;
+            tvScoreAdverser.TextSize = 18;
+            tvScoreAdverser.Gravity = GravityFlags.Center;
             if(Convert.ToInt16(AScore.Text) > Convert.ToInt16(JScore.Text))
             {
-                tvWon.SetTextColor(Color.LightGreen);
-                tvLoser.SetTextColor(Color.Red);
+                tvScoreAdverser.SetTextColor(Color.LightGreen);
+                tvScoreJoueur.SetTextColor(Color.Red);
             }
             else
             {
-                tvLoser.SetTextColor(Color.LightGreen);
-                tvWon.SetTextColor(Color.Red);
+                tvScoreJoueur.SetTextColor(Color.LightGreen);
+                tvScoreAdverser.SetTextColor(Color.Red);
             }
-            ZeroneY.AddView(tvLoser);
-            ZeroneY.AddView(tvWon);
+            LigneScores.AddView(tvScoreJoueur);
+            LigneScores.AddView(tvScoreAdverser);
             ImageView ImgEmoj = new ImageView(this);
-            LinearLayout.LayoutParams ThreEmj = new LinearLayout.LayoutParams(-2, -2);
-            ThreEmj.Width = ScreenHeigth / 4;
-            ThreEmj.Height = ScreenHeigth / 4;
-            ThreEmj.Gravity = GravityFlags.Center;
-            ImgEmoj.LayoutParameters = ThreEmj;
+            LinearLayout.LayoutParams MesureEmoj = new LinearLayout.LayoutParams(-2, -2);
+            MesureEmoj.Width = ScreenHeigth / 4;
+            MesureEmoj.Height = ScreenHeigth / 4;
+            MesureEmoj.Gravity = GravityFlags.Center;
+            ImgEmoj.LayoutParameters = MesureEmoj;
             if (Convert.ToByte(AScore.Text) > Convert.ToByte(JScore.Text))
             {
                 ImgEmoj.SetImageResource(Resource.Drawable.Nonso);
-                Looser = "You lost";
-                if (Langue == 'F') { Looser = "t'as perdu";}
-                else if (Langue == 'S') { Looser = "Has perdido";}
-                else if (Langue == 'A') { Looser = "خْسَرْتي";}
+                Resultat = "You lost";
+                if (Langue == 'F') { Resultat = "t'as perdu";}
+                else if (Langue == 'S') { Resultat = "Has perdido";}
+                else if (Langue == 'A') { Resultat = "خْسَرْتي";}
                 if (Son == true)
                 {
                     MediaPlayer mediaPlayer1 = MediaPlayer.Create(this, Resource.Raw.nonso);
@@ -1036,10 +1036,10 @@ namespace Ronda
             else
             {              
                 ImgEmoj.SetImageResource(Resource.Drawable.Yesso);
-                Looser = "You won";
-                if (Langue == 'F') { Looser = "t'as gagné";}
-                else if (Langue == 'S') { Looser = "Has ganado"; }
-                else if (Langue == 'A') { Looser = "ربَحْتِي"; }
+                Resultat = "You won";
+                if (Langue == 'F') { Resultat = "t'as gagné";}
+                else if (Langue == 'S') { Resultat = "Has ganado"; }
+                else if (Langue == 'A') { Resultat = "ربَحْتِي"; }
                 if (Son == true)
                 {
                     MediaPlayer mediaPlayer1 = MediaPlayer.Create(this, Resource.Raw.yesso);
@@ -1047,10 +1047,10 @@ namespace Ronda
                     mediaPlayer1.Dispose();
                 }
             }
-            FrameLayout.LayoutParams DoMsg = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams MesureBigMsg = new FrameLayout.LayoutParams(-2, -2);
             LinearLayout.LayoutParams MyLP = new LinearLayout.LayoutParams(-2, -2);
-            DoMsg.Width = 3 * ScreenWidth / 4;
-            DoMsg.Gravity = GravityFlags.Center;
+            MesureBigMsg.Width = 3 * ScreenWidth / 4;
+            MesureBigMsg.Gravity = GravityFlags.Center;
             LinearLayout BigMsg = new LinearLayout(this);
             BigMsg.Orientation = Orientation.Vertical;
             BigMsg.SetBackgroundResource(Resource.Drawable.colorframe2);
@@ -1078,12 +1078,12 @@ namespace Ronda
             tvTitre.Typeface = font2;
             TextView tvMsg1 = new TextView(this);
             tvMsg1.Gravity = GravityFlags.Center;
-            tvMsg1.Text = Looser;
+            tvMsg1.Text = Resultat;
             tvMsg1.SetTextColor(Color.Gold);
             tvMsg1.TextSize = 36;
             tvMsg1.Typeface = font2;
             BigMsg.AddView(tvTitre);
-            BigMsg.AddView(ZeroneY);
+            BigMsg.AddView(LigneScores);
             BigMsg.AddView(tvMsg1);
             BigMsg.AddView(ImgEmoj);
             TextView tvMsg2 = new TextView(this);
@@ -1118,7 +1118,7 @@ namespace Ronda
             BtMsg.SetTextColor(Color.Blue);
             BtMsg.SetBackgroundResource(Resource.Drawable.border);
             BigMsg.AddView(BtMsg);
-            BigMsg.LayoutParameters = DoMsg;
+            BigMsg.LayoutParameters = MesureBigMsg;
             BigMsg.BringToFront();
             LeTapis.AddView(BigMsg);
             TextView tvMsgm = new TextView(this);
@@ -2034,21 +2034,21 @@ namespace Ronda
         {
            
             AssetManager Am = this.Assets;
-            string MyLine = string.Empty;
+            string FichierPrenoms = string.Empty;
             if (Langue == 'A')
             {
-                MyLine = "PrenomAr.txt";
+                FichierPrenoms = "PrenomAr.txt";
             }
             else if (Langue == 'S')
             {
-                MyLine = "PrenomEs.txt";
+                FichierPrenoms = "PrenomEs.txt";
             }
             else
             {
-                MyLine = "Prenom.txt";
+                FichierPrenoms = "Prenom.txt";
             }
             int Nblines = 0;
-            using (StreamReader f = new StreamReader(Am.Open(MyLine)))
+            using (StreamReader f = new StreamReader(Am.Open(FichierPrenoms)))
             {
                 while (f.ReadLine() != null)
                 {
@@ -2057,7 +2057,7 @@ namespace Ronda
             }
             int randomNumber = new Random().Next(1, Nblines + 1);
             Nblines = 0;
-            using (StreamReader f = new StreamReader(Am.Open(MyLine)))
+            using (StreamReader f = new StreamReader(Am.Open(FichierPrenoms)))
             {
                 string str;
                 while ((str = f.ReadLine()) != null)
