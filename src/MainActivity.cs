@@ -170,7 +170,7 @@ namespace Ronda
         }
         private void BtnCloseWeb_Click(object sender, EventArgs e)
         {
-            LinearLayout.LayoutParams ML = new LinearLayout.LayoutParams(-2,-2);
+            LinearLayout.LayoutParams ML = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             ML.Width = 0;
             ML.Height = 0;
             ZonePageWeb.LayoutParameters = ML;
@@ -258,7 +258,7 @@ namespace Ronda
         private void ZoneDeJeu()
         {
             LinearLayout LeRondajeu = new LinearLayout(this);
-            FrameLayout.LayoutParams FLRJ = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams FLRJ = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 
             if (Langue == 'A')
             {
@@ -273,7 +273,7 @@ namespace Ronda
             LeTapis.AddView(LeRondajeu);
 
             LinearLayout LeTringajeu = new LinearLayout(this);
-            FrameLayout.LayoutParams FLTJ = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams FLTJ = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 
             if (Langue == 'A')
             {
@@ -380,7 +380,7 @@ namespace Ronda
             {
 
                 tvAutresApps.Text = Convert.ToString(SpinnerMenu.GetItemAtPosition(e.Position));
-                LinearLayout.LayoutParams ML = new LinearLayout.LayoutParams(-2, -2);
+                LinearLayout.LayoutParams ML = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
                 ML.Width = ScreenWidth ;
                 ML.Height = TapisHeigth + (ScreenHeigth / 10);
                 ZonePageWeb.LayoutParameters = ML;
@@ -392,8 +392,8 @@ namespace Ronda
         }
         private async void GrandMessage(string titre, string str)
         {
-            FrameLayout.LayoutParams LayoutroundFrame = new FrameLayout.LayoutParams(-2, -2);
-            LinearLayout.LayoutParams FLText = new LinearLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams LayoutroundFrame = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
+            LinearLayout.LayoutParams FLText = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             LayoutroundFrame.Width = 3 * ScreenWidth / 4;
             LayoutroundFrame.Gravity = GravityFlags.Center;
             LinearLayout BigMsg = new LinearLayout(this);
@@ -460,7 +460,7 @@ namespace Ronda
             tvPetitJoueur.Text = str;
             BoiteMsg.AddView(tvPetitJoueur);
             
-            FrameLayout.LayoutParams PMsg = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams PMsg = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             if (Langue == 'A') { PMsg.Gravity = GravityFlags.Left; }
             PMsg.Width = ScreenWidth / 5;
             PMsg.Height = 2 * CarteHeigth / 4;
@@ -706,7 +706,7 @@ namespace Ronda
         }
         private async void DeplacerCarte(Carte MaCarte, int Xd, int Yd,int Xf, int Yf, Carte carteKaa, bool Trouver)
         {
-            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             if (Langue == 'A') { param.Gravity = GravityFlags.Left; }
             if (Yd > Yf)
             {
@@ -981,13 +981,13 @@ namespace Ronda
             else if (Langue == 'S') { Resultat = "tú"; }
             else if (Langue == 'A') { Resultat = "انت"; }
             LinearLayout LigneScores = new LinearLayout(this);
-            LinearLayout.LayoutParams MesureLigneScores = new LinearLayout.LayoutParams(-2, -2);
+            LinearLayout.LayoutParams MesureLigneScores = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             MesureLigneScores.Width = (3 * ScreenWidth / 4) - 10;
             MesureLigneScores.Gravity = GravityFlags.Center;
             LigneScores.LayoutParameters = MesureLigneScores;
             LigneScores.Orientation = Orientation.Horizontal;
             TextView tvScoreJoueur = new TextView(this);
-            LinearLayout.LayoutParams MyLPY = new LinearLayout.LayoutParams(-2, -2);
+            LinearLayout.LayoutParams MyLPY = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             MyLPY.Width = ( 3 * ScreenWidth / 8) - 10;
             MyLPY.Gravity = GravityFlags.Center;
             tvScoreJoueur.LayoutParameters = MyLPY;
@@ -1014,7 +1014,7 @@ namespace Ronda
             LigneScores.AddView(tvScoreJoueur);
             LigneScores.AddView(tvScoreAdverser);
             ImageView ImgEmoj = new ImageView(this);
-            LinearLayout.LayoutParams MesureEmoj = new LinearLayout.LayoutParams(-2, -2);
+            LinearLayout.LayoutParams MesureEmoj = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             MesureEmoj.Width = ScreenHeigth / 4;
             MesureEmoj.Height = ScreenHeigth / 4;
             MesureEmoj.Gravity = GravityFlags.Center;
@@ -1047,8 +1047,8 @@ namespace Ronda
                     mediaPlayer1.Dispose();
                 }
             }
-            FrameLayout.LayoutParams MesureBigMsg = new FrameLayout.LayoutParams(-2, -2);
-            LinearLayout.LayoutParams MyLP = new LinearLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams MesureBigMsg = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
+            LinearLayout.LayoutParams MyLP = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             MesureBigMsg.Width = 3 * ScreenWidth / 4;
             MesureBigMsg.Gravity = GravityFlags.Center;
             LinearLayout BigMsg = new LinearLayout(this);
@@ -1239,7 +1239,7 @@ namespace Ronda
             int Yf = carteKaa.Y;
             int indice = -1;
 
-            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             if (Langue == 'A') { param.Gravity = GravityFlags.Left; }
             while (true)
             {
@@ -1683,7 +1683,7 @@ namespace Ronda
         }
         private void PlaceCarteSurKaa(Carte MaCarte, byte place)
         {
-            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             if (Langue == 'A') { param.Gravity = GravityFlags.Left; }
             param.LeftMargin = CollecPositionKaa[place].X;
             param.TopMargin = CollecPositionKaa[place].Y;
@@ -1699,7 +1699,7 @@ namespace Ronda
         {        
             int Xd = MyTafrika.Left;
             int Yd = MyTafrika.Top;
-            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             if (Langue == 'A') { param.Gravity = GravityFlags.Left; }
             param.LeftMargin = Xd;
             param.TopMargin = Yd;
@@ -1926,7 +1926,7 @@ namespace Ronda
         {
             int Xd = MyTafrika.Left;
             int Yd = MyTafrika.Top;
-            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             if (Langue == 'A') { param.Gravity = GravityFlags.Left; }
             param.LeftMargin = Xd;
             param.TopMargin = Yd;
@@ -1971,16 +1971,16 @@ namespace Ronda
             CarteHeigth = TapisHeigth / 6;
             CarteWidth = ScreenWidth / 5;
            
-            LinearLayout.LayoutParams MesureHautGrillePub = new LinearLayout.LayoutParams(-2, -2);
+            LinearLayout.LayoutParams MesureHautGrillePub = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             MesureHautGrillePub.Width = ScreenWidth;
             MesureHautGrillePub.Height = ScreenHeigth / 12;
             GrillePub.LayoutParameters = MesureHautGrillePub;
-            LinearLayout.LayoutParams MesureHautGrilleMenu = new LinearLayout.LayoutParams(-2, -2);
+            LinearLayout.LayoutParams MesureHautGrilleMenu = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             MesureHautGrilleMenu.Width = ScreenWidth;
             MesureHautGrilleMenu.Height = ScreenHeigth / 20;
             GrilleMenu.LayoutParameters = MesureHautGrilleMenu;
 
-            LinearLayout.LayoutParams ML = new LinearLayout.LayoutParams(-2, -2);
+            LinearLayout.LayoutParams ML = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             ML.Width = 0;
             ML.Height = 0;
             ZonePageWeb.LayoutParameters = ML;
@@ -1989,12 +1989,12 @@ namespace Ronda
             AppZone.LayoutParameters = MesureHautGrilleMenu;
             JoueurZone.LayoutParameters = MesureHautGrilleMenu;
   
-            LinearLayout.LayoutParams MesureLeTapis = new LinearLayout.LayoutParams(-2, -2);
+            LinearLayout.LayoutParams MesureLeTapis = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             MesureLeTapis.Width = ScreenWidth;
             MesureLeTapis.Height = TapisHeigth;
             LeTapis.LayoutParameters = MesureLeTapis;
 
-            FrameLayout.LayoutParams dl = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams dl = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             if (Langue == 'A') { dl.Gravity = GravityFlags.Left; }
             dl.LeftMargin = -5;
             dl.TopMargin = TapisHeigth / 2 - CarteHeigth / 2;    
@@ -2003,7 +2003,7 @@ namespace Ronda
             MyTafrika.LayoutParameters = dl;
             LeTapis.AddView(MyTafrika);
             
-            FrameLayout.LayoutParams FLA = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams FLA = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             if (Langue == 'A') { FLA.Gravity = GravityFlags.Left; }
             FLA.LeftMargin = -5;
             FLA.TopMargin = 10;
@@ -2013,7 +2013,7 @@ namespace Ronda
             AppRecette.LeText = "0";
             AppRecette.Visibility = ViewStates.Invisible;
             LeTapis.AddView(AppRecette);
-            FrameLayout.LayoutParams FLJ = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams FLJ = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             if (Langue == 'A') { FLJ.Gravity = GravityFlags.Left; }
             FLJ.LeftMargin = -5;
             FLJ.TopMargin = TapisHeigth - CarteHeigth - 10;
@@ -2076,7 +2076,7 @@ namespace Ronda
         {
             int Xd = MaCarte.Left;
             int Yd = MaCarte.Top;
-            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(-2, -2);
+            FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             if (Langue == 'A') { param.Gravity = GravityFlags.Left; }
             int Xf;
             int Yf;

@@ -15,7 +15,7 @@ namespace Ronda
         public int Y { get; set; }
         public char Type { get; set;}
         public byte IndicePositionKaa { get; set; }
-        Android.Widget.RelativeLayout.LayoutParams param = new Android.Widget.RelativeLayout.LayoutParams(-2, -2);
+        Android.Widget.RelativeLayout.LayoutParams param = new Android.Widget.RelativeLayout.LayoutParams(Android.Views.ViewGroup.LayoutParams.WrapContent, Android.Views.ViewGroup.LayoutParams.WrapContent);
         public Carte(Context ctx) : base(ctx)
         {
             LayoutParameters = param;
@@ -30,7 +30,7 @@ namespace Ronda
     }       
     public class Recette : Android.Widget.RelativeLayout
     {    
-        RelativeLayout.LayoutParams param = new RelativeLayout.LayoutParams(-2, -2);
+        RelativeLayout.LayoutParams param = new RelativeLayout.LayoutParams(Android.Views.ViewGroup.LayoutParams.WrapContent, Android.Views.ViewGroup.LayoutParams.WrapContent);
        static Android.Content.Res.AssetManager Am = MainActivity.instance.Assets;
         Android.Graphics.Typeface font = Typeface.CreateFromAsset(Am, "OCRAEXT.ttf");
         Android.Graphics.Typeface font2 = Typeface.CreateFromAsset(Am, "DJ.ttf");

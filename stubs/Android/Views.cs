@@ -72,6 +72,7 @@ namespace Android.Views
 
         public class LayoutParams
         {
+            public const int WrapContent = -2;
             public LayoutParams(int width, int height) { Width = width; Height = height; }
             public int Width { get; set; }
             public int Height { get; set; }
